@@ -2118,7 +2118,7 @@ namespace ConfiguratorEldaza
             string jsonfile = "viewcap_eldaza_m1.jsn";
             if (typecontr == typecontroller.tcrMod2)
                 jsonfile = "viewcap_eldaza_m2.jsn";
-            jsonfile = System.Windows.Forms.Application.StartupPath + "\\" + jsonfile;
+            jsonfile = Path.Combine(System.Windows.Forms.Application.StartupPath, jsonfile);
             //пытаемся найти такой файл
             string[] files = Directory.GetFiles(System.Windows.Forms.Application.StartupPath, "*" + ".jsn");
             bool isFind = false;

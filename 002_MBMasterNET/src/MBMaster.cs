@@ -2,7 +2,7 @@ using System.IO.Ports;
 
 namespace MBMasterNET
 {
-    public class MBMaster
+    public partial class MBMaster
     {
         unsafe public void Disconnect()
         {

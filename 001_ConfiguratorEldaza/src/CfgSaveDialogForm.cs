@@ -1,0 +1,13 @@
+using System;
+using System.Collections;
+using System.Windows.Forms;
+using MBMasterNET;
+
+namespace ConfiguratorEldaza
+{
+    // PLACEHOLDER until its issue fills it
+    public partial class CfgSaveDialogForm : Form
+    {
+
+    }
+}
