@@ -5,7 +5,7 @@ using System.Net.Sockets;
 
 namespace MBMasterNET
 {
-    public class MBMaster
+    public partial class MBMaster
     {
         unsafe public void Disconnect()
         {
