@@ -7,7 +7,6 @@ using Xunit;
 
 // The master keeps one connection for the whole process (Module1 is static), as the program does:
 // tests that connect must not run side by side.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace ConfiguratorEldaza.Tests
 {

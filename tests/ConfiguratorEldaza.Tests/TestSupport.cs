@@ -158,6 +158,21 @@ namespace ConfiguratorEldaza.Tests
             f.Dispose();
         }
 
+        /// <summary>The controller stand-in, in-process on free ports, with the variant's archive block.</summary>
+        public static AbakController.AbakController StartController(string variant)
+        {
+            AbakController.AbakController c = new AbakController.AbakController(1, variant == "mod2" ? 2100 : 1242);
+            c.Start(0, 0);
+            return c;
+        }
+
+        public static void Connect(Form1 f, AbakController.AbakController c)
+        {
+            f.Conn.type = typeconnect.tcETH;
+            f.Conn.IP.adr = "127.0.0.1";
+            f.Conn.IP.port = (ushort)c.TcpPort;
+        }
+
         public static void Login(Form1 f, string password)
         {
             Answer<PassForm>(p => { Ctl(p, "textBox1").Text = password; ((Button)Ctl(p, "button1")).PerformClick(); });
