@@ -22,6 +22,7 @@ namespace ConfiguratorEldaza.Tests
         static readonly BlockingCollection<System.Action> queue = new BlockingCollection<System.Action>();
         static readonly List<KeyValuePair<Type, System.Action<Form>>> answers = new List<KeyValuePair<Type, System.Action<Form>>>();
         static readonly HashSet<Form> answered = new HashSet<Form>();
+        static readonly HashSet<Form> seen = new HashSet<Form>();
         static System.Windows.Forms.Timer timer;
 
         static T()
@@ -50,7 +51,16 @@ namespace ConfiguratorEldaza.Tests
                 try { a(); }
                 catch (TargetInvocationException e) { err = e.InnerException; }
                 catch (Exception e) { err = e; }
-                finally { lock (answers) answers.Clear(); done.Set(); }
+                finally
+                {
+                    lock (answers) answers.Clear();
+                    // Forms left to the finalizer crash Mono at exit when they had an owner.
+                    foreach (Form f in seen)
+                        f.Dispose();
+                    seen.Clear();
+                    answered.Clear();
+                    done.Set();
+                }
             });
             if (!done.WaitOne(TimeSpan.FromMinutes(3)))
                 throw new TimeoutException("UI action did not finish");
@@ -77,6 +87,7 @@ namespace ConfiguratorEldaza.Tests
             }
             foreach (Form f in forms)
             {
+                seen.Add(f);
                 if (!f.Visible || answered.Contains(f))
                     continue;
                 if (f.GetType().Name.Contains("MessageBox"))
