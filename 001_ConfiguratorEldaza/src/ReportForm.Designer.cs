@@ -61,7 +61,6 @@ namespace ConfiguratorEldaza
             // 
             this.dataGridView1.AllowUserToAddRows = false;
             this.dataGridView1.AllowUserToDeleteRows = false;
-            this.dataGridView1.AutoSizeColumnsMode = System.Windows.Forms.DataGridViewAutoSizeColumnsMode.AllCells;
             this.dataGridView1.Dock = System.Windows.Forms.DockStyle.Fill;
             this.dataGridView1.Location = new System.Drawing.Point(0, 134);
             this.dataGridView1.Name = "dataGridView1";
@@ -69,7 +68,6 @@ namespace ConfiguratorEldaza
             this.dataGridView1.RowHeadersVisible = false;
             this.dataGridView1.Size = new System.Drawing.Size(784, 385);
             this.dataGridView1.TabIndex = 2;
-            this.dataGridView1.ColumnWidthChanged += new System.Windows.Forms.DataGridViewColumnEventHandler(this.dataGridView1_ColumnWidthChanged);
             // 
             // dataGridView2
             // 
@@ -98,6 +96,7 @@ namespace ConfiguratorEldaza
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
             this.Text = "Отчет";
             this.Load += new System.EventHandler(this.ReportForm_Load);
+            this.Shown += new System.EventHandler(this.ReportForm_Shown);
             ((System.ComponentModel.ISupportInitialize)(this.dataGridView1)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.dataGridView2)).EndInit();
             this.ResumeLayout(false);

@@ -67,11 +67,14 @@ namespace ConfiguratorEldaza
             return col;
         }
 
-        // Столбцы строки итогов идут под столбцами таблицы.
-        private void dataGridView1_ColumnWidthChanged(object sender, DataGridViewColumnEventArgs e)
+        // Ширина столбцов по содержимому, столбцы строки итогов идут под столбцами таблицы.
+        private void ReportForm_Shown(object sender, EventArgs e)
         {
-            if (e.Column.Index < dataGridView2.Columns.Count)
-                dataGridView2.Columns[e.Column.Index].Width = e.Column.Width;
+            dataGridView1.AutoResizeColumns(DataGridViewAutoSizeColumnsMode.AllCells);
+            for (int i = 0; i < dataGridView2.Columns.Count; i++)
+                dataGridView2.Columns[i].Width = dataGridView1.Columns[i].Width;
+            dataGridView1.ClearSelection();
+            dataGridView2.ClearSelection();
         }
     }
 }
