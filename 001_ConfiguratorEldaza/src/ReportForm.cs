@@ -29,9 +29,10 @@ namespace ConfiguratorEldaza
             ArrayList lines = new ArrayList();
             for (int i = 0; i < arhcols_.repheaders.Length; i++)
             {
-                string hdr = Prop("RepHeader" + i);
-                if (!String.IsNullOrEmpty(hdr) && hdr.Trim() != "")
-                    lines.Add(hdr.Trim());
+                // Строка описания контроллера дополнена нулями.
+                string hdr = (Prop("RepHeader" + i) ?? "").Replace('\0', ' ').Trim();
+                if (hdr != "")
+                    lines.Add(hdr);
             }
             textBox1.Lines = (string[])lines.ToArray(typeof(string));
             textBox1.Visible = lines.Count > 0;
