@@ -20,12 +20,25 @@ namespace ConfiguratorEldaza.Tests
 
         static string Cell(DataGridViewCell c) { return Convert.ToString(c.Value); }
 
-        static Form1 Open(typecontroller mod, AbakController.AbakController ctl)
+        // A Form1 joined to a fresh stand-in, closed (its poll thread stopped) whatever the test's outcome.
+        static void With(typecontroller mod, System.Action<Form1, AbakController.AbakController> test)
         {
-            Form1 f = T.NewForm1(mod);
-            T.Connect(f, ctl);
-            f.Conn.timeout = 100;
-            return f;
+            AbakController.AbakController ctl = T.StartController(mod == typecontroller.tcrMod1 ? "mod1" : "mod2");
+            try
+            {
+                T.Ui(() =>
+                {
+                    Form1 f = T.NewForm1(mod);
+                    try
+                    {
+                        T.Connect(f, ctl);
+                        f.Conn.timeout = 100;
+                        test(f, ctl);
+                    }
+                    finally { T.Close(f); }
+                });
+            }
+            finally { ctl.Stop(); }
         }
 
         // Операции > Считать архивы и протоколы, answered; with answer=false the dialogs are left to the caller.
@@ -70,108 +83,94 @@ namespace ConfiguratorEldaza.Tests
         [Fact]
         public void Mod1_HoursDaysMonths_KeepChoices_SumsAndAverages()
         {
-            AbakController.AbakController ctl = T.StartController("mod1");
-            try
+            With(typecontroller.tcrMod1, (f, ctl) =>
             {
-                T.Ui(() =>
-                {
-                    Form1 f = Open(typecontroller.tcrMod1, ctl);
-                    DateTime st = DateTime.Now.AddMonths(-3).Date.AddHours(5);
-                    Rep r = Read(f, 0, intervalarh.intarhHour, 3, st);
-                    Assert.Equal("Архив расхода", r.Caption);
-                    Assert.Empty(r.Lines);
-                    Assert.Equal(new[] { "Дата", "Объем, м3", "Масса, т", "Давление, МПа", "Температура, °С" }, r.Cols);
-                    Assert.Equal(3, r.Rows.Length);
-                    for (int i = 0; i < 3; i++)
-                    {
-                        DateTime d = st.AddHours(i);
-                        int b = (d.Day + d.Hour) % 4;
-                        Assert.Equal(new[] { d.ToString("dd.MM.yyyy HH"), V(b, 3), V(1 + b, 3), V(2 + b, 4), V(3 + b, 2) }, r.Rows[i]);
-                    }
-                    // Volume and mass are summed, pressure and temperature averaged.
-                    double[] sum = new double[4];
-                    foreach (string[] row in r.Rows)
-                        for (int c = 0; c < 4; c++)
-                            sum[c] += double.Parse(row[c + 1]);
-                    Assert.Equal(new[] { "Итого", V(sum[0], 3), V(sum[1], 3), V(sum[2] / 3, 4), V(sum[3] / 3, 2) }, r.Sum);
-
-                    foreach (intervalarh ia in new[] { intervalarh.intarhDay, intervalarh.intarhMonth })
-                    {
-                        object[] kept = null;
-                        T.Answer<ArchiveSettForm>(a =>
-                        {
-                            kept = new object[] { ((ComboBox)T.Ctl(a, "comboBox1")).SelectedIndex, ((DateTimePicker)T.Ctl(a, "dateTimePicker1")).Value,
-                                ((ComboBox)T.Ctl(a, "comboBox2")).SelectedIndex, ((NumericUpDown)T.Ctl(a, "numericUpDown1")).Value };
-                            ((ComboBox)T.Ctl(a, "comboBox2")).SelectedIndex = (int)ia;
-                            ((NumericUpDown)T.Ctl(a, "numericUpDown1")).Value = 2;
-                            ((Button)T.Ctl(a, "button1")).PerformClick();
-                        });
-                        r = Read(f, 0, 0, 0, st, false);
-                        Assert.Equal(new object[] { 0, st, ia == intervalarh.intarhDay ? 0 : 2, ia == intervalarh.intarhDay ? 3m : 2m }, kept);
-                        DateTime d2 = ia == intervalarh.intarhDay ? st.AddDays(1) : st.AddMonths(1);
-                        Assert.Equal(new[] { st.ToString("dd.MM.yyyy"), d2.ToString("dd.MM.yyyy") }, r.Rows.Select(x => x[0]));
-                        Assert.Equal(V((d2.Day + 5) % 4, 3), r.Rows[1][1]);
-                    }
-                    T.Close(f);
-                });
+            DateTime st = DateTime.Now.AddMonths(-3).Date.AddHours(5);
+            Rep r = Read(f, 0, intervalarh.intarhHour, 3, st);
+            Assert.Equal("Архив расхода", r.Caption);
+            Assert.Empty(r.Lines);
+            Assert.Equal(new[] { "Дата", "Объем, м3", "Масса, т", "Давление, МПа", "Температура, °С" }, r.Cols);
+            Assert.Equal(3, r.Rows.Length);
+            for (int i = 0; i < 3; i++)
+            {
+                DateTime d = st.AddHours(i);
+                int b = (d.Day + d.Hour) % 4;
+                Assert.Equal(new[] { d.ToString("dd.MM.yyyy HH"), V(b, 3), V(1 + b, 3), V(2 + b, 4), V(3 + b, 2) }, r.Rows[i]);
             }
-            finally { ctl.Stop(); }
+            // Volume and mass are summed, pressure and temperature averaged.
+            double[] sum = new double[4];
+            foreach (string[] row in r.Rows)
+                for (int c = 0; c < 4; c++)
+                    sum[c] += double.Parse(row[c + 1]);
+            Assert.Equal(new[] { "Итого", V(sum[0], 3), V(sum[1], 3), V(sum[2] / 3, 4), V(sum[3] / 3, 2) }, r.Sum);
+
+            foreach (intervalarh ia in new[] { intervalarh.intarhDay, intervalarh.intarhMonth })
+            {
+                object[] kept = null;
+                T.Answer<ArchiveSettForm>(a =>
+                {
+                    kept = new object[] { ((ComboBox)T.Ctl(a, "comboBox1")).SelectedIndex, ((DateTimePicker)T.Ctl(a, "dateTimePicker1")).Value,
+                        ((ComboBox)T.Ctl(a, "comboBox2")).SelectedIndex, ((NumericUpDown)T.Ctl(a, "numericUpDown1")).Value };
+                    ((ComboBox)T.Ctl(a, "comboBox2")).SelectedIndex = (int)ia;
+                    ((NumericUpDown)T.Ctl(a, "numericUpDown1")).Value = 2;
+                    ((Button)T.Ctl(a, "button1")).PerformClick();
+                });
+                r = Read(f, 0, 0, 0, st, false);
+                Assert.Equal(new object[] { 0, st, ia == intervalarh.intarhDay ? 0 : 2, ia == intervalarh.intarhDay ? 3m : 2m }, kept);
+                DateTime d2 = ia == intervalarh.intarhDay ? st.AddDays(1) : st.AddMonths(1);
+                Assert.Equal(new[] { st.ToString("dd.MM.yyyy"), d2.ToString("dd.MM.yyyy") }, r.Rows.Select(x => x[0]));
+                Assert.Equal(V((d2.Day + 5) % 4, 3), r.Rows[1][1]);
+            }
+            });
         }
 
         [Fact]
         public void Mod2_LineBranchesAndComponentGasType()
         {
-            AbakController.AbakController ctl = T.StartController("mod2");
-            try
+            With(typecontroller.tcrMod2, (f, ctl) =>
             {
-                T.Ui(() =>
-                {
-                    Form1 f = Open(typecontroller.tcrMod2, ctl);
-                    byte[] info = Encoding.GetEncoding(1251).GetBytes("АБАК тест".PadRight(40, '\0'));
-                    for (int i = 0; i < 20; i++)
-                        Write(f, ctl, (ushort)(1999 + i), (ushort)(info[i * 2] << 8 | info[i * 2 + 1]));
-                    Write(f, ctl, 2203, 1234);   // SERNUM
-                    Write(f, ctl, 2202, 10);     // CONTRACTHOUR
-                    Write(f, ctl, 2350, 1);      // line 2: трубка Аннубар
-                    Write(f, ctl, 2400, 3);      // line 3: счетчик
-                    Write(f, ctl, 2650, 1);      // component 2: попутный
-                    DateTime st = DateTime.Now.AddDays(-5).Date;
+            byte[] info = Encoding.GetEncoding(1251).GetBytes("АБАК тест".PadRight(40, '\0'));
+            for (int i = 0; i < 20; i++)
+                Write(f, ctl, (ushort)(1999 + i), (ushort)(info[i * 2] << 8 | info[i * 2 + 1]));
+            Write(f, ctl, 2203, 1234);   // SERNUM
+            Write(f, ctl, 2202, 10);     // CONTRACTHOUR
+            Write(f, ctl, 2350, 1);      // line 2: трубка Аннубар
+            Write(f, ctl, 2400, 3);      // line 3: счетчик
+            Write(f, ctl, 2650, 1);      // component 2: попутный
+            DateTime st = DateTime.Now.AddDays(-5).Date;
 
-                    Rep r = Read(f, 0, intervalarh.intarhDay, 2, st);
-                    Assert.Equal("Архив линии 1", r.Caption);
-                    Assert.Equal(new[] { "АБАК тест", "1234", r.Lines[2], st.ToString("dd.MM.yyyy"), st.AddDays(1).ToString("dd.MM.yyyy"),
-                        "1", "диафрагма", "D20=" + V(0, 3) + " мм" }, r.Lines.Take(8));
-                    Assert.Contains("Rsh=" + V(0, 3) + " мм", r.Lines);
-                    Assert.Contains("угловой", r.Lines);
-                    Assert.Equal(new[] { "Дата", "Перепад давл[кПа]", "Давление[МПа]", "Температура, °С", "Объем при с.у., м3", "Масса, т" }, r.Cols);
-                    // The day records start an hour after the contract hour; the differential pressure is averaged.
-                    int b0 = (st.Day + 11) % 4, b1 = (st.AddDays(1).Day + 11) % 4;
-                    Assert.Equal(st.ToString("dd.MM.yyyy"), r.Rows[0][0]);
-                    Assert.Equal(V((b0 + b1) / 2.0, 3), r.Sum[1]);
-                    Assert.Equal(V(b0 + b1 + 6, 3), r.Sum[4]);
+            Rep r = Read(f, 0, intervalarh.intarhDay, 2, st);
+            Assert.Equal("Архив линии 1", r.Caption);
+            Assert.Equal(new[] { "АБАК тест", "1234", r.Lines[2], st.ToString("dd.MM.yyyy"), st.AddDays(1).ToString("dd.MM.yyyy"),
+                "1", "диафрагма", "D20=" + V(0, 3) + " мм" }, r.Lines.Take(8));
+            Assert.Contains("Rsh=" + V(0, 3) + " мм", r.Lines);
+            Assert.Contains("угловой", r.Lines);
+            Assert.Equal(new[] { "Дата", "Перепад давл[кПа]", "Давление[МПа]", "Температура, °С", "Объем при с.у., м3", "Масса, т" }, r.Cols);
+            // The day records start an hour after the contract hour; the differential pressure is averaged.
+            int b0 = (st.Day + 11) % 4, b1 = (st.AddDays(1).Day + 11) % 4;
+            Assert.Equal(st.ToString("dd.MM.yyyy"), r.Rows[0][0]);
+            Assert.Equal(V((b0 + b1) / 2.0, 3), r.Sum[1]);
+            Assert.Equal(V(b0 + b1 + 6, 3), r.Sum[4]);
 
-                    r = Read(f, 1, intervalarh.intarhDay, 1, st);
-                    Assert.Contains("трубка Аннубар", r.Lines);
-                    Assert.Contains("Аннубар 485", r.Lines);
-                    Assert.DoesNotContain(r.Lines, l => l.StartsWith("Rsh="));
+            r = Read(f, 1, intervalarh.intarhDay, 1, st);
+            Assert.Contains("трубка Аннубар", r.Lines);
+            Assert.Contains("Аннубар 485", r.Lines);
+            Assert.DoesNotContain(r.Lines, l => l.StartsWith("Rsh="));
 
-                    r = Read(f, 2, intervalarh.intarhDay, 1, st);
-                    Assert.Contains("счетчик", r.Lines);
-                    Assert.DoesNotContain(r.Lines, l => l.StartsWith("D20="));
-                    Assert.Equal("Объем в раб.у[м3]", r.Cols[1]);
-                    Assert.Equal(r.Rows[0][1], r.Sum[1]);
+            r = Read(f, 2, intervalarh.intarhDay, 1, st);
+            Assert.Contains("счетчик", r.Lines);
+            Assert.DoesNotContain(r.Lines, l => l.StartsWith("D20="));
+            Assert.Equal("Объем в раб.у[м3]", r.Cols[1]);
+            Assert.Equal(r.Rows[0][1], r.Sum[1]);
 
-                    r = Read(f, 9, intervalarh.intarhDay, 1, st);
-                    Assert.Equal(new[] { "Дата", "Плотность, кг/м3", "Азот, %", "Диоксид углерода, %", "Теплота сгорания, МДж/м3" }, r.Cols);
-                    Assert.Contains("природный", r.Lines);
-                    r = Read(f, 10, intervalarh.intarhDay, 1, st);
-                    Assert.Equal(new[] { "Дата", "Плотность попутного, кг/м3", "Азот попутного, %", "Диоксид углерода попутного, %" }, r.Cols);
-                    Assert.Contains("попутный", r.Lines);
-                    Assert.Equal(V(10 + (st.Day + 11) % 4, 4), r.Rows[0][1]);
-                    T.Close(f);
-                });
-            }
-            finally { ctl.Stop(); }
+            r = Read(f, 9, intervalarh.intarhDay, 1, st);
+            Assert.Equal(new[] { "Дата", "Плотность, кг/м3", "Азот, %", "Диоксид углерода, %", "Теплота сгорания, МДж/м3" }, r.Cols);
+            Assert.Contains("природный", r.Lines);
+            r = Read(f, 10, intervalarh.intarhDay, 1, st);
+            Assert.Equal(new[] { "Дата", "Плотность попутного, кг/м3", "Азот попутного, %", "Диоксид углерода попутного, %" }, r.Cols);
+            Assert.Contains("попутный", r.Lines);
+            Assert.Equal(V(10 + (st.Day + 11) % 4, 4), r.Rows[0][1]);
+            });
         }
 
         [Theory]
@@ -179,55 +178,41 @@ namespace ConfiguratorEldaza.Tests
         [InlineData(typecontroller.tcrMod2, 7, 8)]
         public void Logs_DecodedByLogTexts(typecontroller mod, int evt, int act)
         {
-            AbakController.AbakController ctl = T.StartController(mod == typecontroller.tcrMod1 ? "mod1" : "mod2");
-            try
+            With(mod, (f, ctl) =>
             {
-                T.Ui(() =>
-                {
-                    Form1 f = Open(mod, ctl);
-                    // mod1 reads the count in hours, mod2 in days from the contract hour + 1 (here 01:00).
-                    DateTime st = DateTime.Now.AddDays(-2).Date.AddHours(1);
-                    Rep r = Read(f, evt, mod == typecontroller.tcrMod1 ? intervalarh.intarhHour : intervalarh.intarhDay, 1, st);
-                    Assert.Equal(new[] { "Дата", "Событие" }, r.Cols);
-                    Assert.Null(r.Sum);
-                    int b = (st.Day + 1) % 4, code = evt + b;
-                    DateTime d = st.AddMinutes(evt + 1 + b).AddSeconds(evt + 2 + b);
-                    string text = (code & 8) != 0 ? "Авария датчика давления квитирована" : "Авария датчика давления";
-                    Assert.Equal(new[] { new[] { d.ToString("dd.MM.yyyy HH:mm:ss"), text + " на линии " + ((code & 7) + 1) } }, r.Rows);
+            // mod1 reads the count in hours, mod2 in days from the contract hour + 1 (here 01:00).
+            DateTime st = DateTime.Now.AddDays(-2).Date.AddHours(1);
+            Rep r = Read(f, evt, mod == typecontroller.tcrMod1 ? intervalarh.intarhHour : intervalarh.intarhDay, 1, st);
+            Assert.Equal(new[] { "Дата", "Событие" }, r.Cols);
+            Assert.Null(r.Sum);
+            int b = (st.Day + 1) % 4, code = evt + b;
+            DateTime d = st.AddMinutes(evt + 1 + b).AddSeconds(evt + 2 + b);
+            string text = (code & 8) != 0 ? "Авария датчика давления квитирована" : "Авария датчика давления";
+            Assert.Equal(new[] { new[] { d.ToString("dd.MM.yyyy HH:mm:ss"), text + " на линии " + ((code & 7) + 1) } }, r.Rows);
 
-                    r = Read(f, act, intervalarh.intarhDay, 1, st);
-                    code = act + b;
-                    Assert.Equal("Протокол действий", r.Caption);
-                    Assert.Equal("Давление подстановки, Линия " + (code + 1), r.Rows[0][1]);
-                    Assert.Equal("оператор через дисплей", r.Rows[0][2]);
-                    Assert.Equal(V(act + 3 + b, 2), r.Rows[0][3]);
-                    T.Close(f);
-                });
-            }
-            finally { ctl.Stop(); }
+            r = Read(f, act, intervalarh.intarhDay, 1, st);
+            code = act + b;
+            Assert.Equal("Протокол действий", r.Caption);
+            Assert.Equal("Давление подстановки, Линия " + (code + 1), r.Rows[0][1]);
+            Assert.Equal("оператор через дисплей", r.Rows[0][2]);
+            Assert.Equal(V(act + 3 + b, 2), r.Rows[0][3]);
+            });
         }
 
         [Fact]
         public void Cancel_StopsRead_SilentController_Fails()
         {
-            AbakController.AbakController ctl = T.StartController("mod1");
-            try
+            With(typecontroller.tcrMod1, (f, ctl) =>
             {
-                T.Ui(() =>
-                {
-                    Form1 f = Open(typecontroller.tcrMod1, ctl);
-                    T.Answer<CfgExchEldazaForm>(c => ((Button)T.Ctl(c, "button1")).PerformClick());
-                    Assert.Null(Read(f, 0, intervalarh.intarhHour, 500, DateTime.Now.AddDays(-30)));
-                    Assert.InRange(((ArrayList)T.Get(f, "arharr")).Count, 0, 100);
+            T.Answer<CfgExchEldazaForm>(c => ((Button)T.Ctl(c, "button1")).PerformClick());
+            Assert.Null(Read(f, 0, intervalarh.intarhHour, 500, DateTime.Now.AddDays(-30)));
+            Assert.InRange(((ArrayList)T.Get(f, "arharr")).Count, 0, 100);
 
-                    f.Conn.adr = 2;   // the stand-in answers only address 1
-                    Read(f, 0, intervalarh.intarhHour, 3, DateTime.Now.AddDays(-1));
-                    Assert.Contains(T.Messages, m => m.StartsWith("Ошибка при считывании архивов!"));
-                    Assert.Empty((ArrayList)T.Get(f, "arharr"));
-                    T.Close(f);
-                });
-            }
-            finally { ctl.Stop(); }
+            f.Conn.adr = 2;   // the stand-in answers only address 1
+            Read(f, 0, intervalarh.intarhHour, 3, DateTime.Now.AddDays(-1));
+            Assert.Contains(T.Messages, m => m.StartsWith("Ошибка при считывании архивов!"));
+            Assert.Empty((ArrayList)T.Get(f, "arharr"));
+            });
         }
 
         static ArhColumns Cols(typearchive t, params int[] points)
