@@ -1,13 +1,24 @@
 using System;
-using System.Collections;
 using System.Windows.Forms;
-using MBMasterNET;
 
 namespace ConfiguratorEldaza
 {
-    // PLACEHOLDER until its issue fills it
     public partial class CfgLoadDialogForm : Form
     {
         public bool cfgfromfile;
+
+        public CfgLoadDialogForm()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// cfgfromfile: true - записать конфигурацию из файла, false - текущую.
+        /// </summary>
+        private void button1_Click(object sender, EventArgs e)
+        {
+            cfgfromfile = radioButton2.Checked;
+            this.DialogResult = DialogResult.OK;
+        }
     }
 }

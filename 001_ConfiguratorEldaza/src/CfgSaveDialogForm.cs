@@ -1,13 +1,16 @@
 using System;
-using System.Collections;
 using System.Windows.Forms;
-using MBMasterNET;
 
 namespace ConfiguratorEldaza
 {
-    // PLACEHOLDER until its issue fills it
+    /// <summary>
+    /// Спрашивает, сохранить ли считанную конфигурацию в файл: Да - OK, Нет - Cancel.
+    /// </summary>
     public partial class CfgSaveDialogForm : Form
     {
-
+        public CfgSaveDialogForm()
+        {
+            InitializeComponent();
+        }
     }
 }
