@@ -1,14 +1,22 @@
 using System;
-using System.Collections;
 using System.Windows.Forms;
-using MBMasterNET;
 
 namespace ConfiguratorEldaza
 {
-    // PLACEHOLDER until its issue fills it
     public partial class AboutBox1 : Form
     {
-        public string swver;
-        public string xbasever;
+        public string swver;     //версия конфигуратора
+        public string xbasever;  //версия базы регистров (XML)
+
+        public AboutBox1()
+        {
+            InitializeComponent();
+        }
+
+        private void AboutBox1_Load(object sender, EventArgs e)
+        {
+            labelVersion.Text = "Версия ПО: " + swver;
+            labelBaseVersion.Text = "Версия базы: " + xbasever;
+        }
     }
 }

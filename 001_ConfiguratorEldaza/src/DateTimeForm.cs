@@ -1,17 +1,54 @@
 using System;
-using System.Collections;
 using System.Windows.Forms;
 using MBMasterNET;
 
 namespace ConfiguratorEldaza
 {
-    // PLACEHOLDER until its issue fills it
     public partial class DateTimeForm : Form
     {
         public ConnectSettings Conn_;
         public MBMaster Master_;
         public MySecurity mysecur_;
         public typecontroller typecontr_;
-        public ushort startreg_;
+        public ushort startreg_;  //первый регистр часов (нумерация с 1)
+
+        public DateTimeForm()
+        {
+            InitializeComponent();
+        }
+
+        private void DateTimeForm_Load(object sender, EventArgs e)
+        {
+            dateTimePicker1.Value = DateTime.Now;
+            dateTimePicker2.Value = DateTime.Now;
+        }
+
+        /// <summary>
+        /// Шесть регистров подряд: час, минута, секунда, день, месяц, год.
+        /// Мастер считает регистры с нуля, поэтому начало startreg_ - 1.
+        /// </summary>
+        private void button1_Click(object sender, EventArgs e)
+        {
+            if (mysecur_.isnalad == false)
+            {
+                MessageBox.Show("Редактирование запрещено!");
+                return;
+            }
+            DateTime dt = dateTimePicker1.Value.Date + dateTimePicker2.Value.TimeOfDay;
+            ushort reg = (ushort)(startreg_ - 1);
+            Master_.SetReg(reg, (ushort)dt.Hour);
+            Master_.SetReg((ushort)(reg + 1), (ushort)dt.Minute);
+            Master_.SetReg((ushort)(reg + 2), (ushort)dt.Second);
+            Master_.SetReg((ushort)(reg + 3), (ushort)dt.Day);
+            Master_.SetReg((ushort)(reg + 4), (ushort)dt.Month);
+            Master_.SetReg((ushort)(reg + 5), (ushort)dt.Year);
+            if (Master_.UpdateRegs((byte)Conn_.adr, reg, 6) != 0)
+            {
+                MessageBox.Show("Дата и время записаны в АБАК");
+                this.DialogResult = DialogResult.OK;
+            }
+            else
+                MessageBox.Show("Ошибка записи даты и времени!");
+        }
     }
 }

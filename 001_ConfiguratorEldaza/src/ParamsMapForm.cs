@@ -1,13 +1,22 @@
 using System;
 using System.Collections;
 using System.Windows.Forms;
-using MBMasterNET;
 
 namespace ConfiguratorEldaza
 {
-    // PLACEHOLDER until its issue fills it
     public partial class ParamsMapForm : Form
     {
-        public ArrayList allreparr_;
+        public ArrayList allreparr_;  //параметры конфигурации со значениями (AllTableRecord)
+
+        public ParamsMapForm()
+        {
+            InitializeComponent();
+        }
+
+        private void ParamsMapForm_Load(object sender, EventArgs e)
+        {
+            dataGridView1.DataSource = allreparr_;
+            this.Text = "Карта параметров (" + allreparr_.Count + ")";
+        }
     }
 }
