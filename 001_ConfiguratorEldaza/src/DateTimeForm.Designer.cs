@@ -110,6 +110,7 @@ namespace ConfiguratorEldaza
             this.Name = "DateTimeForm";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
             this.Text = "Дата и время АБАК";
+            this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.DateTimeForm_FormClosed);
             this.Load += new System.EventHandler(this.DateTimeForm_Load);
             this.ResumeLayout(false);
             this.PerformLayout();

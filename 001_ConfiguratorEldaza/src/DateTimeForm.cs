@@ -24,6 +24,17 @@ namespace ConfiguratorEldaza
         }
 
         /// <summary>
+        /// Под Mono окна сообщений остаются во владении формы, и финализатор такого окна при
+        /// завершении программы раскладывает DateTimePicker с уже освобожденным шрифтом
+        /// (ArgumentException GDI+). Окна отпускаются при закрытии формы.
+        /// </summary>
+        private void DateTimeForm_FormClosed(object sender, FormClosedEventArgs e)
+        {
+            foreach (Form f in OwnedForms)
+                f.Owner = null;
+        }
+
+        /// <summary>
         /// Шесть регистров подряд: час, минута, секунда, день, месяц, год.
         /// Мастер считает регистры с нуля, поэтому начало startreg_ - 1.
         /// </summary>

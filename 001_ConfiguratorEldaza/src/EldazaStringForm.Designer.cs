@@ -88,6 +88,7 @@ namespace ConfiguratorEldaza
             this.Name = "EldazaStringForm";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
             this.Text = "Строка описания контроллера";
+            this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.EldazaStringForm_FormClosed);
             this.Load += new System.EventHandler(this.EldazaStringForm_Load);
             this.ResumeLayout(false);
             this.PerformLayout();

@@ -43,6 +43,17 @@ namespace ConfiguratorEldaza
         }
 
         /// <summary>
+        /// Под Mono окна сообщений остаются во владении формы, и финализатор такого окна при
+        /// завершении программы раскладывает TextBox с уже освобожденным шрифтом
+        /// (ArgumentException GDI+). Окна отпускаются при закрытии формы.
+        /// </summary>
+        private void EldazaStringForm_FormClosed(object sender, FormClosedEventArgs e)
+        {
+            foreach (Form f in OwnedForms)
+                f.Owner = null;
+        }
+
+        /// <summary>
         /// Записывает строку обратно тем же порядком байт, недостающие байты - нули.
         /// </summary>
         private void button1_Click(object sender, EventArgs e)
