@@ -1911,6 +1911,7 @@ namespace ConfiguratorEldaza
 
                 CfgExchEldazaForm chtcfg = new CfgExchEldazaForm();
                 chtcfg.Text = "Считать конфигурацию из Абака";
+                chtcfg.typecontr_ = typecontr;
                 chtcfg.PollGroups_ = PollGroups;
                 chtcfg.Conn_ = Conn;
                 chtcfg.Master_ = Master;
