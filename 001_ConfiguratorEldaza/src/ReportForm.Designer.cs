@@ -56,6 +56,7 @@ namespace ConfiguratorEldaza
             this.textBox1.ScrollBars = System.Windows.Forms.ScrollBars.Vertical;
             this.textBox1.Size = new System.Drawing.Size(784, 110);
             this.textBox1.TabIndex = 1;
+            this.textBox1.TabStop = false;
             // 
             // dataGridView1
             // 
