@@ -46,7 +46,8 @@ namespace ConfiguratorEldaza
                 return;
             }
             numarh = (ushort)comboBox1.SelectedIndex;
-            startdate = dateTimePicker1.Value;
+            // Архивы запрашиваются по часам: минуты и секунды отбрасываются, как в поле даты.
+            startdate = dateTimePicker1.Value.Date.AddHours(dateTimePicker1.Value.Hour);
             intarh = (intervalarh)comboBox2.SelectedIndex;
             intcount = (int)numericUpDown1.Value;
             ushort evtnum = 7, actnum = 8;
