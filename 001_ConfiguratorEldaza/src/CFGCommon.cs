@@ -676,7 +676,6 @@ namespace ConfiguratorEldaza
             {
                 // The unknown-event text is kept only when no entry in JSONLog_.Events matches the
                 // code.
-                // Mended: the text lacked the space before "на линии".
                 erstr = "Неизвестное событие, код=" + code + " на линии " + line;  
             }
             foreach(Event ev in JSONLog_.Events)

@@ -2690,8 +2690,6 @@ namespace ConfiguratorEldaza
                     chtcfg.numarh = archf.numarh;
                     chtcfg.startdate = archf.startdate;
                     chtcfg.intarh = archf.intarh;
-                    // Mended: intcount was set only in the mod2 hour, 2-hour and day branches, so a mod1
-                    // archive and a mod2 monthly one read no record.
                     chtcfg.intcount = archf.intcount;
                     chtcfg.typecontr_ = typecontr;
                     chtcfg.Conn_ = Conn;
