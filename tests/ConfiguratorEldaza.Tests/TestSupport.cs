@@ -56,7 +56,12 @@ namespace ConfiguratorEldaza.Tests
                     lock (answers) answers.Clear();
                     // Forms left to the finalizer crash Mono at exit when they had an owner.
                     foreach (Form f in seen)
+                    {
+                        // A failed test must not leave Form1's poll thread holding the process.
+                        if (f is Form1)
+                            ((Form1)f).ExitPollThread = true;
                         f.Dispose();
+                    }
                     seen.Clear();
                     answered.Clear();
                     done.Set();
@@ -155,6 +160,7 @@ namespace ConfiguratorEldaza.Tests
         public static Form1 NewForm1(typecontroller mod)
         {
             Form1 f = new Form1();
+            seen.Add(f);
             if (mod == typecontroller.tcrMod2)
             {
                 Set(f, "typecontr", mod);
