@@ -15,27 +15,6 @@ namespace ConfiguratorEldaza.Tests
 
         static string Cell(DataGridViewCell c) { return Convert.ToString(c.Value); }
 
-        // A Form1 joined to a fresh stand-in, closed whatever the outcome.
-        static void With(typecontroller mod, System.Action<Form1, AbakController.AbakController> test)
-        {
-            AbakController.AbakController ctl = T.StartController(mod == typecontroller.tcrMod1 ? "mod1" : "mod2");
-            try
-            {
-                T.Ui(() =>
-                {
-                    Form1 f = T.NewForm1(mod);
-                    try
-                    {
-                        T.Connect(f, ctl);
-                        f.Conn.timeout = 100;
-                        test(f, ctl);
-                    }
-                    finally { T.Close(f); }
-                });
-            }
-            finally { ctl.Stop(); }
-        }
-
         // Операции > Считать архивы и протоколы, the dialog answered; kept gets what it showed at first.
         static Rep Read(Form1 f, int numarh, intervalarh intarh, int count, DateTime start, System.Action<object[]> kept = null)
         {
@@ -50,7 +29,7 @@ namespace ConfiguratorEldaza.Tests
                 dt.Value = start;
                 ia.SelectedIndex = (int)intarh;
                 cnt.Value = count;
-                ((Button)T.Ctl(a, "button1")).PerformClick();
+                T.Press(a, "button1");
             });
             T.Answer<ReportForm>(rf =>
             {
@@ -81,7 +60,7 @@ namespace ConfiguratorEldaza.Tests
         [Fact]
         public void Mod1_HoursDaysMonths_KeepChoices_SumsAndAverages()
         {
-            With(typecontroller.tcrMod1, (f, ctl) =>
+            T.Job(typecontroller.tcrMod1, (f, ctl) =>
             {
                 DateTime st = DateTime.Now.AddMonths(-3).Date.AddHours(5);
                 Rep r = Read(f, 0, intervalarh.intarhHour, 3, st);
@@ -117,7 +96,7 @@ namespace ConfiguratorEldaza.Tests
         [Fact]
         public void Mod2_LineBranchesAndComponentGasType()
         {
-            With(typecontroller.tcrMod2, (f, ctl) =>
+            T.Job(typecontroller.tcrMod2, (f, ctl) =>
             {
                 byte[] info = Encoding.GetEncoding(1251).GetBytes("АБАК тест".PadRight(40, '\0'));
                 for (int i = 0; i < 20; i++)
@@ -165,7 +144,7 @@ namespace ConfiguratorEldaza.Tests
         [InlineData(typecontroller.tcrMod2, 7, 8)]
         public void Logs_DecodedByLogTexts(typecontroller mod, int evt, int act)
         {
-            With(mod, (f, ctl) =>
+            T.Job(mod, (f, ctl) =>
             {
                 // mod1 reads the count in hours, mod2 in days from the contract hour + 1 (here 01:00).
                 DateTime st = DateTime.Now.AddDays(-2).Date.AddHours(1);
@@ -189,9 +168,9 @@ namespace ConfiguratorEldaza.Tests
         [Fact]
         public void Cancel_StopsRead_SilentController_Fails()
         {
-            With(typecontroller.tcrMod1, (f, ctl) =>
+            T.Job(typecontroller.tcrMod1, (f, ctl) =>
             {
-                T.Answer<CfgExchEldazaForm>(c => ((Button)T.Ctl(c, "button1")).PerformClick());
+                T.Answer<CfgExchEldazaForm>(c => T.Press(c, "button1"));
                 Assert.Null(Read(f, 0, intervalarh.intarhHour, 500, DateTime.Now.AddDays(-30)));
                 Assert.InRange(((ArrayList)T.Get(f, "arharr")).Count, 0, 100);
 

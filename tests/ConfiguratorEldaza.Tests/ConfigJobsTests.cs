@@ -18,7 +18,6 @@ namespace ConfiguratorEldaza.Tests
         static readonly string Dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "cfgjobs" + Environment.TickCount)).FullName;
 
         static void Click(Form1 f, string item) { T.Menu(f, item).PerformClick(); }
-        static void Press(Form f, string b) { ((Button)T.Ctl(f, b)).PerformClick(); }
         static ListView List(Form1 f) { return (ListView)T.Ctl(f, "mSubGrouplistView"); }
         static ListViewItem Row(Form1 f, string tag) { return List(f).Items.Cast<ListViewItem>().First(i => i.SubItems.Count > 4 && i.SubItems[4].Text == tag); }
         static string Val(Form1 f, string tag) { return Row(f, tag).SubItems[1].Text; }
@@ -36,8 +35,8 @@ namespace ConfiguratorEldaza.Tests
             T.Answer(answer);
             T.Call(f, "mSubGrouplistView_KeyPress", List(f), new KeyPressEventArgs('\r'));
         }
-        static Action<NewValForm> Type(string s) { return nv => { T.Ctl(nv, "textBox1").Text = s; Press(nv, "button1"); }; }
-        static Action<NewValForm> Pick(string s) { return nv => { ((ComboBox)T.Ctl(nv, "comboBox1")).SelectedItem = s; Press(nv, "button1"); }; }
+        static Action<NewValForm> Type(string s) { return nv => { T.Ctl(nv, "textBox1").Text = s; T.Press(nv, "button1"); }; }
+        static Action<NewValForm> Pick(string s) { return nv => { ((ComboBox)T.Ctl(nv, "comboBox1")).SelectedItem = s; T.Press(nv, "button1"); }; }
 
         static object F(Type t, object o, string name) { return t.GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o); }
         /// <summary>Answers Form1's next open/save dialog (Mono's, an internal form) with name in Dir.</summary>
@@ -56,24 +55,14 @@ namespace ConfiguratorEldaza.Tests
             return Path.Combine(Dir, name);
         }
 
-        static void Read(Form1 f) { T.Answer<CfgSaveDialogForm>(s => Press(s, "button2")); Click(f, "считатьИзАБАКаToolStripMenuItem"); }
+        static void Read(Form1 f) { T.Answer<CfgSaveDialogForm>(s => T.Press(s, "button2")); Click(f, "считатьИзАБАКаToolStripMenuItem"); }
         static ushort[] Regs(Abak c) { return (ushort[])T.Get(c, "regs"); }
         static float GetF(Abak c, int reg) { ushort[] r = Regs(c); return BitConverter.ToSingle(BitConverter.GetBytes((uint)(r[reg - 1] << 16 | r[reg])), 0); }
         static void Until(Func<bool> ok) { for (int i = 0; i < 300 && !ok(); i++) T.Pump(20); Assert.True(ok()); }
 
         static void Job(typecontroller mod, string login, Action<Form1, Abak> job)
         {
-            Abak c = T.StartController(mod == M2 ? "mod2" : "mod1");
-            try
-            {
-                T.Ui(() =>
-                {
-                    Form1 f = T.NewForm1(mod);
-                    try { T.Connect(f, c); f.Conn.timeout = 100; if (login != null) T.Login(f, login); job(f, c); }
-                    finally { T.Close(f); }
-                });
-            }
-            finally { c.Stop(); }
+            T.Job(mod, (f, c) => { if (login != null) T.Login(f, login); job(f, c); });
         }
 
         [Fact]
@@ -90,14 +79,14 @@ namespace ConfiguratorEldaza.Tests
                         sf = s;
                         shown = string.Join("|", new[] { "comboBox1", "comboBox2", "textBox3", "textBox4", "textBox6" }.Select(n => T.Ctl(s, n).Text));
                         T.Ctl(s, "textBox6").Text = "";
-                        Press(s, "button1");
+                        T.Press(s, "button1");
                         T.Ctl(s, "textBox6").Text = "700";
                         T.Ctl(s, "textBox2").Text = "96o0";
-                        Press(s, "button1");
+                        T.Press(s, "button1");
                         kept = s.Visible && s.DialogResult == DialogResult.None;
                         T.Ctl(s, "textBox2").Text = "19200";
                         ((ComboBox)T.Ctl(s, "comboBox1")).SelectedIndex = 1;
-                        Press(s, "button1");
+                        T.Press(s, "button1");
                     });
                     Click(f, "настройкиToolStripMenuItem");
                     // Mono leaves message boxes undisposed, owned by the dialog: finalized at exit after it, they crash.
@@ -205,7 +194,7 @@ namespace ConfiguratorEldaza.Tests
             Job(M1, null, (f, c) =>
             {
                 Regs(c)[902] = 3; Regs(c)[1001] = 0x4120;   // CONTRACTHOUR 3, D20 of line 1 10.0
-                T.Answer<CfgSaveDialogForm>(s => Press(s, "button1"));
+                T.Answer<CfgSaveDialogForm>(s => T.Press(s, "button1"));
                 string a = Ans(f, "save", "read.acf");
                 Click(f, "считатьИзАБАКаToolStripMenuItem");
                 Assert.Equal("3", Val(f, "CONTRACTHOUR"));
@@ -213,7 +202,7 @@ namespace ConfiguratorEldaza.Tests
                 Assert.Null(Cfg(f, "SERNUM") ?? Cfg(f, "POWERCNT"));   // readonly, noconfig
                 Assert.Contains("<idx>D20_2</idx>", File.ReadAllText(a));
                 Regs(c)[902] = 4;
-                T.Answer<CfgSaveDialogForm>(s => Press(s, "button2"));
+                T.Answer<CfgSaveDialogForm>(s => T.Press(s, "button2"));
                 Click(f, "ReadCfgtoolStripButton");
                 Assert.Equal("4", Val(f, "CONTRACTHOUR"));
                 Assert.EndsWith("read.acf", f.Text);
@@ -229,12 +218,12 @@ namespace ConfiguratorEldaza.Tests
                 Assert.Equal(new[] { "Редактирование запрещено!" }, T.Messages);
                 T.Login(f, T.Nalad);
                 Edit(f, "CONTRACTHOUR", Type("4"));
-                T.Answer<CfgLoadDialogForm>(l => Press(l, "button1"));
+                T.Answer<CfgLoadDialogForm>(l => T.Press(l, "button1"));
                 Click(f, "WriteCfgtoolStripButton");
                 Assert.Contains("Все настройки записаны успешно", T.Messages);
                 Assert.Equal(4, Regs(c)[902]);
                 File.WriteAllText(Ans(f, "open", "w.acf"), "<root><saveparam><idx>CONTRACTHOUR</idx><newval>11</newval></saveparam><saveparam><idx>CLKCORR</idx><newval>0.75</newval></saveparam></root>");
-                T.Answer<CfgLoadDialogForm>(l => { ((RadioButton)T.Ctl(l, "radioButton2")).Checked = true; Press(l, "button1"); });
+                T.Answer<CfgLoadDialogForm>(l => { ((RadioButton)T.Ctl(l, "radioButton2")).Checked = true; T.Press(l, "button1"); });
                 Click(f, "загрузитьВАБАКToolStripMenuItem1");
                 Assert.Equal(0.75f, GetF(c, 1202));
                 Read(f);

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Linq;
 using System.Windows.Forms;
 using System.Xml;
-using MBMasterNET;
 using Xunit;
 
 namespace ConfiguratorEldaza.Tests
@@ -27,23 +26,6 @@ namespace ConfiguratorEldaza.Tests
 <line><msubgroup caption='Л'><param tag='E'><pName>e</pName><address>+1</address><type>int</type><point>0</point></param></msubgroup></line>
 </regs></regscfg>";
 
-        static void Click(Form f, string button) { ((Button)T.Ctl(f, button)).PerformClick(); }
-
-        static void Run(typecontroller mod, Action<Form1> test)
-        {
-            AbakController.AbakController ctl = T.StartController(mod == typecontroller.tcrMod2 ? "mod2" : "mod1");
-            try
-            {
-                T.Ui(() =>
-                {
-                    Form1 f = T.NewForm1(mod);
-                    try { T.Connect(f, ctl); test(f); }
-                    finally { T.Close(f); }
-                });
-            }
-            finally { ctl.Stop(); }
-        }
-
         static Form1 SmallMap()
         {
             Form1 f = T.NewForm1(typecontroller.tcrMod1);
@@ -63,11 +45,11 @@ namespace ConfiguratorEldaza.Tests
         [InlineData(typecontroller.tcrMod2)]
         public void DateTime_RefusedToOperator_WrittenByAdjuster_ShownByPoll(typecontroller mod)
         {
-            Run(mod, f =>
+            T.Job(mod, (f, c) =>
             {
                 ToolStripItem menu = T.Menu(f, "записатьВАбакДатуИВремяToolStripMenuItem");
                 T.Login(f, T.Oper);
-                T.Answer<DateTimeForm>(d => { Click(d, "button1"); d.Close(); });
+                T.Answer<DateTimeForm>(d => { T.Press(d, "button1"); d.Close(); });
                 menu.PerformClick();
                 Assert.Contains("Редактирование запрещено!", T.Messages);
 
@@ -77,7 +59,7 @@ namespace ConfiguratorEldaza.Tests
                 {
                     ((DateTimePicker)T.Ctl(d, "dateTimePicker1")).Value = dt;
                     ((DateTimePicker)T.Ctl(d, "dateTimePicker2")).Value = dt;
-                    Click(d, "button1");
+                    T.Press(d, "button1");
                 });
                 menu.PerformClick();
                 Assert.Contains("Дата и время записаны в АБАК", T.Messages);
@@ -97,11 +79,11 @@ namespace ConfiguratorEldaza.Tests
         [Fact]
         public void DescriptionString_WrittenReadBack_AndInStatusBarOnConnect_Mod2()
         {
-            Run(typecontroller.tcrMod2, f =>
+            T.Job(typecontroller.tcrMod2, (f, c) =>
             {
                 ToolStripItem menu = T.Menu(f, "EldazaStrToolStripMenuItem");
                 T.Login(f, T.Nalad);
-                T.Answer<EldazaStringForm>(d => { T.Ctl(d, "textBox1").Text = "АБАК №1 узел учета"; Click(d, "button1"); });
+                T.Answer<EldazaStringForm>(d => { T.Ctl(d, "textBox1").Text = "АБАК №1 узел учета"; T.Press(d, "button1"); });
                 menu.PerformClick();
                 Assert.Contains("Строка описания записана в АБАК", T.Messages);
 
@@ -144,37 +126,23 @@ namespace ConfiguratorEldaza.Tests
         public void ParamsMap_ShowsReadConfigAsCaptions_WithoutMaskedOnes()
         {
             // Line 2's substitution flag ("+5" at 1100+5) is "да"; line 1's stays 0 = "нет", which hides 6_1.
-            AbakController.AbakController ctl = T.StartController("mod1");
-            MBMaster m = new MBMaster();
-            m.ConnectIP("127.0.0.1", (ushort)ctl.TcpPort);
-            m.WriteReg(1, 1104, 1);
-            m.Disconnect();
-            try
+            T.Job(typecontroller.tcrMod1, (f, c) =>
             {
-                T.Ui(() =>
-                {
-                    Form1 f = T.NewForm1(typecontroller.tcrMod1);
-                    try
-                    {
-                        T.Connect(f, ctl);
-                        T.Answer<CfgSaveDialogForm>(d => d.DialogResult = DialogResult.Cancel);
-                        T.Menu(f, "считатьИзАБАКаToolStripMenuItem").PerformClick();
-                        ArrayList map = null;
-                        T.Answer<ParamsMapForm>(p => { map = p.allreparr_; p.Close(); });
-                        T.Menu(f, "картаПараметровToolStripMenuItem").PerformClick();
-                        Func<string, string> val = idx => map.Cast<AllTableRecord>().Where(r => r.Index == idx).Select(r => r.Value).SingleOrDefault();
-                        Assert.Equal("нет", val("5_1"));
-                        Assert.Null(val("6_1"));
-                        Assert.Equal("да", val("5_2"));
-                        Assert.Equal("0.0000", val("6_2"));
-                        Assert.Equal("диафрагма", val("TYPEFLOW_1"));
-                        Assert.Null(val("SERNUM"));   // readonly: not in the configuration
-                        Assert.Null(val("POWERCNT")); // noconfig
-                    }
-                    finally { T.Close(f); }
-                });
-            }
-            finally { ctl.Stop(); }
+                ((ushort[])T.Get(c, "regs"))[1104] = 1;
+                T.Answer<CfgSaveDialogForm>(d => d.DialogResult = DialogResult.Cancel);
+                T.Menu(f, "считатьИзАБАКаToolStripMenuItem").PerformClick();
+                ArrayList map = null;
+                T.Answer<ParamsMapForm>(p => { map = p.allreparr_; p.Close(); });
+                T.Menu(f, "картаПараметровToolStripMenuItem").PerformClick();
+                Func<string, string> val = idx => map.Cast<AllTableRecord>().Where(r => r.Index == idx).Select(r => r.Value).SingleOrDefault();
+                Assert.Equal("нет", val("5_1"));
+                Assert.Null(val("6_1"));
+                Assert.Equal("да", val("5_2"));
+                Assert.Equal("0.0000", val("6_2"));
+                Assert.Equal("диафрагма", val("TYPEFLOW_1"));
+                Assert.Null(val("SERNUM"));   // readonly: not in the configuration
+                Assert.Null(val("POWERCNT")); // noconfig
+            });
         }
 
         [Fact]
@@ -187,7 +155,7 @@ namespace ConfiguratorEldaza.Tests
                 {
                     string ver = ((XmlNode)T.Get(f, "root")).Attributes["version"].Value;
                     string sw = null, xb = null;
-                    T.Answer<AboutBox1>(a => { sw = T.Ctl(a, "labelVersion").Text; xb = T.Ctl(a, "labelBaseVersion").Text; Click(a, "okButton"); });
+                    T.Answer<AboutBox1>(a => { sw = T.Ctl(a, "labelVersion").Text; xb = T.Ctl(a, "labelBaseVersion").Text; T.Press(a, "okButton"); });
                     T.Menu(f, "оПрограммеToolStripMenuItem").PerformClick();
                     Assert.Equal("Версия ПО: 2.0.9", sw);
                     Assert.Equal("Версия базы: " + ver, xb);

@@ -10,7 +10,7 @@ namespace ConfiguratorEldaza.Tests
         static void Enter(PassForm f, string pw)
         {
             T.Ctl(f, "textBox1").Text = pw;
-            ((Button)T.Ctl(f, "button1")).PerformClick();
+            T.Press(f, "button1");
         }
 
         [Fact]
@@ -71,7 +71,7 @@ namespace ConfiguratorEldaza.Tests
             T.Ui(() =>
             {
                 Form1 f = T.NewForm1(typecontroller.tcrMod1);
-                T.Answer<PassForm>(p => ((Button)T.Ctl(p, "button2")).PerformClick());
+                T.Answer<PassForm>(p => T.Press(p, "button2"));
                 f.Show();
                 T.Pump(500);
                 Assert.True(f.IsDisposed || !f.Visible);

@@ -190,9 +190,38 @@ namespace ConfiguratorEldaza.Tests
             f.Conn.IP.port = (ushort)c.TcpPort;
         }
 
+        /// <summary>
+        /// Runs a test on a Form1 joined to a fresh stand-in of the variant (timeout 100 ms), and
+        /// closes both whatever the outcome.
+        /// </summary>
+        public static void Job(typecontroller mod, System.Action<Form1, AbakController.AbakController> test)
+        {
+            AbakController.AbakController c = StartController(mod == typecontroller.tcrMod2 ? "mod2" : "mod1");
+            try
+            {
+                Ui(() =>
+                {
+                    Form1 f = NewForm1(mod);
+                    try
+                    {
+                        Connect(f, c);
+                        f.Conn.timeout = 100;
+                        test(f, c);
+                    }
+                    finally { Close(f); }
+                });
+            }
+            finally { c.Stop(); }
+        }
+
+        public static void Press(Form f, string button)
+        {
+            ((Button)Ctl(f, button)).PerformClick();
+        }
+
         public static void Login(Form1 f, string password)
         {
-            Answer<PassForm>(p => { Ctl(p, "textBox1").Text = password; ((Button)Ctl(p, "button1")).PerformClick(); });
+            Answer<PassForm>(p => { Ctl(p, "textBox1").Text = password; Press(p, "button1"); });
             Menu(f, "парольToolStripMenuItem").PerformClick();
         }
     }
