@@ -40,11 +40,6 @@ namespace ConfiguratorEldaza
         /// </summary>
         private void button1_Click(object sender, EventArgs e)
         {
-            if (comboBox1.SelectedIndex < 0)
-            {
-                MessageBox.Show("Выберите архив!");
-                return;
-            }
             numarh = (ushort)comboBox1.SelectedIndex;
             // Архивы запрашиваются по часам: минуты и секунды отбрасываются, как в поле даты.
             startdate = dateTimePicker1.Value.Date.AddHours(dateTimePicker1.Value.Hour);

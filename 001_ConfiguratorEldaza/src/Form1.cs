@@ -2705,6 +2705,7 @@ namespace ConfiguratorEldaza
                     bool isdav = false;
                     string reptkevap = "";
                     string reppar = "";
+                    arhcols.repheaders = new string[20];
                     if (typecontr == typecontroller.tcrMod1)
                     {
                         chtcfg.startreg_ = 1243;
@@ -2992,7 +2993,7 @@ namespace ConfiguratorEldaza
         /// <summary>
         /// Hides parameters switched off by view masks. A hidden parameter is marked by clearing
         /// its idx. A "+" mask register stands for the indexed tags _1 to _12, and each disabled
-        /// "+" register clears only the first match among its indexed tags.
+        /// "+" register clears the indexed tag of the mask's own line.
         /// </summary>
         private void DisAllUnUseIdx(ArrayList _atrarr)
         {
@@ -3023,7 +3024,7 @@ namespace ConfiguratorEldaza
                                     for (int j = 0; j < maxd; j++)
                                     {
                                         if (string.Compare(vd, 0, "+", 0, 1) == 0)
-                                            rgd = vd.Substring(1) + "_" + (j + 1).ToString();
+                                            rgd = vd.Substring(1) + "_" + (i + 1).ToString();
                                         foreach (AllTableRecord xatr in _atrarr)
                                         {
                                             if (rgd == xatr.idx)

@@ -118,6 +118,13 @@ namespace ConfiguratorEldaza.Tests
                 Assert.Equal(V((b0 + b1) / 2.0, 3), r.Sum[1]);
                 Assert.Equal(V(b0 + b1 + 6, 3), r.Sum[4]);
 
+                // The next report shows only its own header lines, none left from the line archive.
+                Rep line1 = r;
+                r = Read(f, 9, intervalarh.intarhDay, 1, st);
+                Assert.Equal(new[] { "Дата", "Плотность, кг/м3", "Азот, %", "Диоксид углерода, %", "Теплота сгорания, МДж/м3" }, r.Cols);
+                Assert.Contains("природный", r.Lines);
+                Assert.Empty(r.Lines.Skip(6).Intersect(line1.Lines.Skip(6)));
+
                 r = Read(f, 1, intervalarh.intarhDay, 1, st);
                 Assert.Contains("трубка Аннубар", r.Lines);
                 Assert.Contains("Аннубар 485", r.Lines);
@@ -129,9 +136,6 @@ namespace ConfiguratorEldaza.Tests
                 Assert.Equal("Объем в раб.у[м3]", r.Cols[1]);
                 Assert.Equal(r.Rows[0][1], r.Sum[1]);
 
-                r = Read(f, 9, intervalarh.intarhDay, 1, st);
-                Assert.Equal(new[] { "Дата", "Плотность, кг/м3", "Азот, %", "Диоксид углерода, %", "Теплота сгорания, МДж/м3" }, r.Cols);
-                Assert.Contains("природный", r.Lines);
                 r = Read(f, 10, intervalarh.intarhDay, 1, st);
                 Assert.Equal(new[] { "Дата", "Плотность попутного, кг/м3", "Азот попутного, %", "Диоксид углерода попутного, %" }, r.Cols);
                 Assert.Contains("попутный", r.Lines);

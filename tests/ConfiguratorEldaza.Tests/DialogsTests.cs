@@ -212,11 +212,11 @@ namespace ConfiguratorEldaza.Tests
                         new viewaction { register = "+5", value = "нет", disableregs = new[] { "+6" } },
                         new viewaction { register = "70", value = "1", disableregs = new[] { "71", "72" } } } });
                     string[][] recs = { new[] { "5_1", "да" }, new[] { "5_2", "нет" }, new[] { "5_3", "нет" },
-                        new[] { "6_2", "" }, new[] { "6_3", "" }, new[] { "6_4", "" },
+                        new[] { "6_1", "" }, new[] { "6_2", "" }, new[] { "6_3", "" }, new[] { "6_4", "" },
                         new[] { "70", "1" }, new[] { "71", "" }, new[] { "72", "" } };
                     ArrayList arr = new ArrayList(recs.Select(r => new AllTableRecord { idx = r[0], val = r[1] }).ToArray());
                     T.Call(f, "DisAllUnUseIdx", arr);
-                    Assert.Equal(new[] { "5_1", "5_2", "5_3", "", "", "6_4", "70", "", "" },
+                    Assert.Equal(new[] { "5_1", "5_2", "5_3", "6_1", "", "", "6_4", "70", "", "" },
                         arr.Cast<AllTableRecord>().Select(r => r.idx).ToArray());
                 }
                 finally { T.Close(f); }
