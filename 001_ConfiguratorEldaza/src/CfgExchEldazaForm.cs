@@ -144,7 +144,7 @@ namespace ConfiguratorEldaza
                     grpind++;
                     // Progress is integer percent of completed groups; for example 3 of 7 groups
                     // gives 42.
-                    progressBar1.Value = ((grpind * 100) / PollGroups_.Count);
+                    Invoke(new MethodInvoker(() => progressBar1.Value = ((grpind * 100) / PollGroups_.Count)));
                 }
                 // Five retries are allowed: errcnt counts 0..4 upward, and the failure on the
                 // sixth consecutive error ends the thread.
@@ -255,7 +255,7 @@ namespace ConfiguratorEldaza
                 {
                     errcnt = 0;
                     grpind++;
-                    progressBar1.Value = ((grpind * 100) / PollGroups_.Count);
+                    Invoke(new MethodInvoker(() => progressBar1.Value = ((grpind * 100) / PollGroups_.Count)));
                 }
                 if (result == 0)
                 {
@@ -502,7 +502,7 @@ namespace ConfiguratorEldaza
                             {
                                 return;
                             }
-                            progressBar1.Value = ((cnt * 100) / intcount);
+                            Invoke(new MethodInvoker(() => progressBar1.Value = ((cnt * 100) / intcount)));
                             datewrite = true;
                         }
                     }

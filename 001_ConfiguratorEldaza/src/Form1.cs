@@ -516,18 +516,19 @@ namespace ConfiguratorEldaza
         }
 
         /// <summary>
-        /// Loads a saved configuration into myconfig and shows it. On a load error myconfig keeps
-        /// its old contents and false is returned. The file name is kept for a later Save.
+        /// Loads a saved configuration into myconfig and shows it. On a load error myconfig and the
+        /// file name keep their old contents and false is returned. The name of a loaded file is
+        /// kept for a later Save.
         /// </summary>
         private bool OpenCfgFile()
         {
             if (openFileDialog1.ShowDialog() == DialogResult.OK)
             {
-                cfgfile = openFileDialog1.FileName;
                 XmlDocument xDoc = new XmlDocument();
                 try
                 {
-                    xDoc.Load(cfgfile);
+                    xDoc.Load(openFileDialog1.FileName);
+                    cfgfile = openFileDialog1.FileName;
                     int pos;
                     pos = cfgfile.LastIndexOf("\\");
                     string tmppath = cfgfile.Substring(pos + 1);
@@ -668,12 +669,12 @@ namespace ConfiguratorEldaza
                         case "int":
                             try
                             {
-                                // Only the format is checked here. An int is normalised through
-                                // ushort, so "007" is stored as "7".
+                                // Only the format and range are checked here. An int is normalised
+                                // through ushort, so "007" is stored as "7".
                                 ushort tmpint = Convert.ToUInt16(newstr);
                                 newstr = tmpint.ToString();
                             }
-                            catch (System.FormatException)
+                            catch (System.Exception)
                             {
                                 MessageBox.Show("Неверный формат ввода!");
                                 return;
@@ -685,7 +686,7 @@ namespace ConfiguratorEldaza
                                 uint tmpint = Convert.ToUInt32(newstr);
                                 newstr = tmpint.ToString();
                             }
-                            catch (System.FormatException)
+                            catch (System.Exception)
                             {
                                 MessageBox.Show("Неверный формат ввода!");
                                 return;
@@ -706,7 +707,7 @@ namespace ConfiguratorEldaza
                                 float tmpfloat = Convert.ToSingle(newstr);
                                 newstr = tmpfloat.ToString("F" + xpt); ;
                             }
-                            catch (System.FormatException)
+                            catch (System.Exception)
                             {
                                 MessageBox.Show("Неверный формат ввода!");
                                 return;
@@ -723,7 +724,7 @@ namespace ConfiguratorEldaza
                                 double tmpdouble = Convert.ToDouble(newstr);
                                 newstr = tmpdouble.ToString("F" + xpt); ;
                             }
-                            catch (System.FormatException)
+                            catch (System.Exception)
                             {
                                 MessageBox.Show("Неверный формат ввода!");
                                 return;
@@ -922,6 +923,7 @@ namespace ConfiguratorEldaza
                 }
                 tmparr.Add(mt.reg);
             }
+            PollGroups.Clear();
             if (tmparr.Count == 0)
                 return;
             // The addresses are sorted so the blocks are contiguous. The table entries are then
@@ -931,7 +933,6 @@ namespace ConfiguratorEldaza
             {
                 mt._made = false;
             }
-            PollGroups.Clear();
             PollGroup pgr = new PollGroup();
             ushort lastreg = Convert.ToUInt16(tmparr[0]);
             string lasttype = "int";
@@ -1458,6 +1459,8 @@ namespace ConfiguratorEldaza
                 }
             }
             //просматриваем все маски просмотра
+            if (JSONView == null)
+                return;
             foreach (viewaction va in JSONView.viewactions)
             {
                 int xreg = 0;
@@ -1515,13 +1518,14 @@ namespace ConfiguratorEldaza
         }
 
         /// <summary>
-        /// Modification 2 only. A row's caption in column 5 has the form "A(B)". When the
-        /// controlling register shows the mask value, the row is titled A. Otherwise it is titled
-        /// B. An empty value, meaning nothing read, leaves the titles as they are.
+        /// Modification 2 only, with a caption mask file. A row's caption in column 5 has the form
+        /// "A(B)". When the controlling register shows the mask value, the row is titled A.
+        /// Otherwise it is titled B. An empty value, meaning nothing read, leaves the titles as they
+        /// are.
         /// </summary>
         private void ChangeViewRegs()
         {
-            if (typecontr == typecontroller.tcrMod1)
+            if ((typecontr == typecontroller.tcrMod1) || (JSONViewCap == null))
                 return;
             //просматриваем маски просмотра подписей
             foreach (viewaction va in JSONViewCap.viewactions)
@@ -2997,6 +3001,8 @@ namespace ConfiguratorEldaza
         /// </summary>
         private void DisAllUnUseIdx(ArrayList _atrarr)
         {
+            if (JSONView == null)
+                return;
             foreach (AllTableRecord atr in _atrarr)
             {
                 foreach (viewaction va in JSONView.viewactions)

@@ -62,6 +62,7 @@ namespace ConfiguratorEldaza.Tests
         {
             T.Job(typecontroller.tcrMod1, (f, ctl) =>
             {
+                Control.CheckForIllegalCrossThreadCalls = true;   // progress shown from the UI thread; the next Form1 turns it off
                 DateTime st = DateTime.Now.AddMonths(-3).Date.AddHours(5);
                 Rep r = Read(f, 0, intervalarh.intarhHour, 3, st);
                 Assert.Equal("Архив расхода", r.Caption);

@@ -113,6 +113,8 @@ namespace ConfiguratorEldaza.Tests
                 Assert.Equal(new[] { "Неверный формат ввода!" }, T.Messages);
                 Assert.Equal("Контрактный часTrue", seen);
                 Assert.Null(Cfg(f, "CONTRACTHOUR"));
+                Edit(f, "CONTRACTHOUR", Type("-1"));
+                Assert.Equal(new[] { "Неверный формат ввода!", "Неверный формат ввода!" }, T.Messages);
                 Edit(f, "CONTRACTHOUR", Type("007"));
                 Assert.Equal("7|7", Val(f, "CONTRACTHOUR") + "|" + Cfg(f, "CONTRACTHOUR"));
                 Edit(f, "COMSPEED", nv => { seen = T.Ctl(nv, "comboBox1").Visible + "" + T.Ctl(nv, "textBox1").Visible; Pick("38400")(nv); });
@@ -120,6 +122,10 @@ namespace ConfiguratorEldaza.Tests
                 Assert.Equal("38400|2", Val(f, "COMSPEED") + "|" + Cfg(f, "COMSPEED"));
                 Edit(f, "SERNUM", nv => { shown = true; nv.Close(); });
                 Assert.False(shown);
+                Group(f, "Сервис");
+                Edit(f, "CLKCORR", Type("1e39"));
+                Assert.Equal("Неверный формат ввода!", T.Messages.Last());
+                Assert.Null(Cfg(f, "CLKCORR"));
             });
         }
 
@@ -146,6 +152,13 @@ namespace ConfiguratorEldaza.Tests
                 Assert.Equal("6", Val(f, "CONTRACTHOUR"));
                 string d = Ans(f, "save", "c.acf"); Click(f, "сохранитьКакToolStripMenuItem");
                 Assert.Equal(File.ReadAllText(b), File.ReadAllText(d));
+                Assert.Contains("<newval>6</newval>", File.ReadAllText(d));
+                // A file that fails to load is not the one Save writes to.
+                File.WriteAllText(Ans(f, "open", "bad.acf"), "<root>");
+                Click(f, "открытьToolStripMenuItem");
+                Assert.StartsWith("Ошибка при загрузке!", T.Messages.Last());
+                Click(f, "сохранитьToolStripMenuItem");
+                Assert.Equal("<root>", File.ReadAllText(Path.Combine(Dir, "bad.acf")));
                 Assert.Contains("<newval>6</newval>", File.ReadAllText(d));
             });
         }
@@ -185,6 +198,10 @@ namespace ConfiguratorEldaza.Tests
                 Assert.Equal(1.5f, GetF(c, 1002));
                 Assert.Equal(new ushort[] { 1, 9, 4 }, new[] { Regs(c)[1004], Regs(c)[1018], Regs(c)[1017] });
                 Assert.Null(Cfg(f, "RESTARTCNT_1"));
+                // Nothing edited since: the groups of the last write are not sent again.
+                Click(f, "загрузитьВАбакТекущуюГруппуToolStripMenuItem");
+                Assert.Equal(1.5f, GetF(c, 1002));
+                Assert.Equal(new ushort[] { 1, 9, 4 }, new[] { Regs(c)[1004], Regs(c)[1018], Regs(c)[1017] });
             });
         }
 
@@ -193,6 +210,7 @@ namespace ConfiguratorEldaza.Tests
         {
             Job(M1, null, (f, c) =>
             {
+                Control.CheckForIllegalCrossThreadCalls = true;   // progress shown from the UI thread; the next Form1 turns it off
                 Regs(c)[902] = 3; Regs(c)[1001] = 0x4120;   // CONTRACTHOUR 3, D20 of line 1 10.0
                 T.Answer<CfgSaveDialogForm>(s => T.Press(s, "button1"));
                 string a = Ans(f, "save", "read.acf");
@@ -217,6 +235,7 @@ namespace ConfiguratorEldaza.Tests
                 Click(f, "загрузитьВАБАКToolStripMenuItem1");   // CfgLoadDialogForm not answered: shown, it would hang
                 Assert.Equal(new[] { "Редактирование запрещено!" }, T.Messages);
                 T.Login(f, T.Nalad);
+                Control.CheckForIllegalCrossThreadCalls = true;
                 Edit(f, "CONTRACTHOUR", Type("4"));
                 T.Answer<CfgLoadDialogForm>(l => T.Press(l, "button1"));
                 Click(f, "WriteCfgtoolStripButton");

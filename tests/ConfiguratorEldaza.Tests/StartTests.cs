@@ -1,4 +1,5 @@
 using System.Collections;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Xunit;
@@ -63,6 +64,25 @@ namespace ConfiguratorEldaza.Tests
                 Assert.Equal(status, ((StatusStrip)T.Ctl(f, "statusStrip1")).Items["typeContrtoolStripStatusLabel"].Text);
                 T.Close(f);
             });
+        }
+
+        [Fact]
+        public void Start_Mod2WithoutCaptionMaskFile_KeepsFullCaptions()
+        {
+            string cap = Path.Combine(Application.StartupPath, "viewcap_eldaza_m2.jsn");
+            File.Move(cap, cap + ".off");
+            try
+            {
+                T.Ui(() =>
+                {
+                    Form1 f = T.NewForm1(typecontroller.tcrMod2);
+                    ((ComboBox)T.Ctl(f, "mGroupcomboBox")).SelectedItem = "Компонент 1";
+                    ListView lv = (ListView)T.Ctl(f, "mSubGrouplistView");
+                    Assert.Contains("Азот, %(Азот в попутном газе, %)", lv.Items.Cast<ListViewItem>().Select(i => i.Text));
+                    T.Close(f);
+                });
+            }
+            finally { File.Move(cap + ".off", cap); }
         }
 
         [Fact]
