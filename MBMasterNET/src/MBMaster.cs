@@ -5,28 +5,28 @@ using System.Net.Sockets;
 
 namespace MBMasterNET
 {
-    public partial class MBMaster
+    public class MBMaster
     {
-        unsafe public void Disconnect()
+        public void Disconnect()
         {
-            if (Module1.PortHandle != null)
-                Module1.CloseHandle(Module1.PortHandle);
+            if (Connection.PortHandle != null)
+                Connection.CloseHandle(Connection.PortHandle);
 
-            if (Module1.ConnectSocket != 0)
+            if (Connection.ConnectSocket != 0)
             {
-                Module1.closesocket(Module1.ConnectSocket);
+                Connection.closesocket(Connection.ConnectSocket);
                 // WSACleanup runs only when a socket was open, pairing the network-layer startup
                 // with this close.
-                Module1.WSACleanup();
+                Connection.WSACleanup();
             }
         }
 
         /// <summary>
-        /// The chosen handling of two-register values is stored in Module1.Trans2Regs.
+        /// The chosen handling of two-register values is stored in Connection.Trans2Regs.
         /// </summary>
         public void TransTwoRegs(ushort trans)
         {
-            Module1.Trans2Regs = trans;
+            Connection.Trans2Regs = trans;
         }
 
         // The register image: reads fill it, Set* fill it, UpdateRegs sends from it.
@@ -61,7 +61,7 @@ namespace MBMasterNET
             TcpClient client = new TcpClient();
             try
             {
-                if (!client.ConnectAsync(adr, port).Wait(Module1.ReplyTimeout))
+                if (!client.ConnectAsync(adr, port).Wait(Connection.ReplyTimeout))
                 {
                     client.Close();
                     return 0;
@@ -72,8 +72,8 @@ namespace MBMasterNET
                 client.Close();
                 return 0;
             }
-            Module1.Client = client;
-            Module1.ConnectSocket = client.Client.Handle.ToInt32();
+            Connection.Client = client;
+            Connection.ConnectSocket = client.Client.Handle.ToInt32();
             return 1;
         }
 
@@ -81,8 +81,8 @@ namespace MBMasterNET
         {
             Disconnect();
             SerialPort port = new SerialPort(name, (int)speed, Parity.None, 8, StopBits.One);
-            port.ReadTimeout = Module1.ReplyTimeout;
-            port.WriteTimeout = Module1.ReplyTimeout;
+            port.ReadTimeout = Connection.ReplyTimeout;
+            port.WriteTimeout = Connection.ReplyTimeout;
             try
             {
                 port.Open();
@@ -91,7 +91,7 @@ namespace MBMasterNET
             {
                 return 0;
             }
-            Module1.PortHandle = port;
+            Connection.PortHandle = port;
             return 1;
         }
 
@@ -223,14 +223,14 @@ namespace MBMasterNET
         {
             ulong v = 0;
             for (int i = 0; i < n; i++)
-                v = (v << 16) | regs[(ushort)(reg + (Module1.Trans2Regs == 0 ? i : n - 1 - i))];
+                v = (v << 16) | regs[(ushort)(reg + (Connection.Trans2Regs == 0 ? i : n - 1 - i))];
             return v;
         }
 
         private void SetWords(ushort reg, int n, ulong v)
         {
             for (int i = n - 1; i >= 0; i--, v >>= 16)
-                regs[(ushort)(reg + (Module1.Trans2Regs == 0 ? i : n - 1 - i))] = (ushort)v;
+                regs[(ushort)(reg + (Connection.Trans2Regs == 0 ? i : n - 1 - i))] = (ushort)v;
         }
 
         // Sends one request (function code first) to the unit and returns the reply's function code
@@ -240,10 +240,10 @@ namespace MBMasterNET
             try
             {
                 byte[] reply = null;
-                if (Module1.PortHandle != null)
-                    reply = RequestRTU(Module1.PortHandle, adr, pdu);
-                else if (Module1.Client != null)
-                    reply = RequestTCP(Module1.Client.Client, adr, pdu);
+                if (Connection.PortHandle != null)
+                    reply = RequestRTU(Connection.PortHandle, adr, pdu);
+                else if (Connection.Client != null)
+                    reply = RequestTCP(Connection.Client.Client, adr, pdu);
                 if (reply == null || reply.Length < 2 || reply[0] != pdu[0])
                     return null;
                 return reply;
@@ -312,7 +312,7 @@ namespace MBMasterNET
             byte[] buf = new byte[n];
             for (int got = 0; got < n; )
             {
-                if (!s.Poll(Module1.ReplyTimeout * 1000, SelectMode.SelectRead))
+                if (!s.Poll(Connection.ReplyTimeout * 1000, SelectMode.SelectRead))
                     throw new TimeoutException();
                 int r = s.Receive(buf, got, n - got, SocketFlags.None);
                 if (r == 0)

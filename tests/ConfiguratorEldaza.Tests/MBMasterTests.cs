@@ -5,7 +5,7 @@ using System.Threading;
 using MBMasterNET;
 using Xunit;
 
-// The master keeps one connection for the whole process (Module1 is static), as the program does:
+// The master keeps one connection for the whole process (Connection is static), as the program does:
 // tests that connect must not run side by side.
 
 namespace ConfiguratorEldaza.Tests

@@ -7,7 +7,7 @@ namespace MBMasterNET
     /// The connection state shared by the master: the open serial port or the TCP connection, and
     /// the word order of two- and four-register values.
     /// </summary>
-    internal static class Module1
+    internal static class Connection
     {
         /// <summary>Reply timeout in milliseconds; the library is given none.</summary>
         public const int ReplyTimeout = 1000;
