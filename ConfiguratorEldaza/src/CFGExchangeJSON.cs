@@ -7,7 +7,7 @@ using Newtonsoft.Json;
 namespace ConfiguratorEldaza
 {
     /// <summary>
-    /// The order here fixes the enum values; typearh is compared by name in the code shown.
+    /// The order here fixes the enum values; typearh is compared by name.
     /// </summary>
     public enum typearchive { 
         arh60min, arh24hour, arhSutochn, arhMesyac, 

@@ -314,7 +314,7 @@ namespace ConfiguratorEldaza
             UInt16 regaddr = 0;
             byte adr = Convert.ToByte(Conn_.adr);
             UInt16 wrstart = 0;
-            UInt16 valstar = 0;
+            UInt16 valstart = 0;
             // The request block is 7 registers: day, month, year, hour, archive number, interval
             // and trigger.
             UInt16 wrcnt = 7;
@@ -333,7 +333,7 @@ namespace ConfiguratorEldaza
             wrstart--;
             // The answer block starts 6 registers past the request block, at the trigger
             // register's address.
-            valstar = Convert.ToUInt16(wrstart + 6);
+            valstart = Convert.ToUInt16(wrstart + 6);
 
             while (cnt < intcount)
             {
@@ -396,7 +396,7 @@ namespace ConfiguratorEldaza
                 }
                 else
                 {
-                    result = Master_.RefreshRead(adr, valstar, rdcnt);
+                    result = Master_.RefreshRead(adr, valstart, rdcnt);
                     if (result == 0)
                     {
                         Thread.Sleep(Conn_.timeout / 2);
@@ -404,7 +404,7 @@ namespace ConfiguratorEldaza
                     if (result == 2)
                     {
                         errcnt = 0;
-                        regaddr = valstar;
+                        regaddr = valstart;
                         UInt16 complete = Master_.GetReg(regaddr);
                         // A zero in the first answer register means the record is ready; any other
                         // value leaves datewrite false, so the same block is polled again.
@@ -439,16 +439,13 @@ namespace ConfiguratorEldaza
                                     // A log entry holds five doubles, 4 registers each: code,
                                     // minutes, seconds, new value and old value; minutes and
                                     // seconds are added to the requested hour.
-                                    double tmpdouble = Master_.GetDouble(Convert.ToUInt16(regaddr));
-                                    arec.values[0] = tmpdouble;
+                                    arec.values[0] = Master_.GetDouble(regaddr);
                                     Int32 tmpint = Convert.ToInt32(Master_.GetDouble(Convert.ToUInt16(regaddr + 4)));
                                     arec.date = arec.date.AddMinutes(tmpint);
                                     tmpint = Convert.ToInt32(Master_.GetDouble(Convert.ToUInt16(regaddr + 8)));
                                     arec.date = arec.date.AddSeconds(tmpint);
-                                    tmpdouble = Master_.GetDouble(Convert.ToUInt16(regaddr + 12));
-                                    arec.values[1] = tmpdouble;
-                                    tmpdouble = Master_.GetDouble(Convert.ToUInt16(regaddr + 16));
-                                    arec.values[2] = tmpdouble;
+                                    arec.values[1] = Master_.GetDouble(Convert.ToUInt16(regaddr + 12));
+                                    arec.values[2] = Master_.GetDouble(Convert.ToUInt16(regaddr + 16));
                                 }
                                 else if (validcnt > 0)
                                 {

@@ -35,7 +35,7 @@ namespace ConfiguratorEldaza
         /// </summary>
         public void SetExStyles()
         {
-            IntPtr styles = SendMessage((IntPtr)mSubGrouplistView.Handle, LVM_GETEXTENDEDLISTVIEWSTYLE, IntPtr.Zero, IntPtr.Zero);
+            IntPtr styles = SendMessage(mSubGrouplistView.Handle, LVM_GETEXTENDEDLISTVIEWSTYLE, IntPtr.Zero, IntPtr.Zero);
             styles = (IntPtr)((int)styles | LVS_EX_DOUBLEBUFFER);
             SendMessage(mSubGrouplistView.Handle, LVM_SETEXTENDEDLISTVIEWSTYLE, IntPtr.Zero, styles);
         }
@@ -332,7 +332,6 @@ namespace ConfiguratorEldaza
                         msubgroup = mgroup;
                     if (msubgroup != null)
                     {
-                        uint i = 1;
                         //перебираем объекты
                         foreach (XmlNode objnum in msubgroup.ChildNodes)
                         {
@@ -343,7 +342,6 @@ namespace ConfiguratorEldaza
                             lvi.Font = f;
                             mSubGrouplistView.Items.Add(lvi);
                             //перебираем переменные объекта в группе
-                            uint j = 1;
                             foreach (XmlNode subgroup in objnum.ChildNodes)
                             {
                                 if (subgroup.Name == "param")
@@ -456,10 +454,8 @@ namespace ConfiguratorEldaza
                                         }
 
                                     mytable.Add(mt);
-                                    j++;
                                 }
                             }
-                            i++;
                         }
                     }
                 }
@@ -705,7 +701,7 @@ namespace ConfiguratorEldaza
                             try
                             {
                                 float tmpfloat = Convert.ToSingle(newstr);
-                                newstr = tmpfloat.ToString("F" + xpt); ;
+                                newstr = tmpfloat.ToString("F" + xpt);
                             }
                             catch (System.Exception)
                             {
@@ -722,7 +718,7 @@ namespace ConfiguratorEldaza
                             try
                             {
                                 double tmpdouble = Convert.ToDouble(newstr);
-                                newstr = tmpdouble.ToString("F" + xpt); ;
+                                newstr = tmpdouble.ToString("F" + xpt);
                             }
                             catch (System.Exception)
                             {
@@ -937,7 +933,7 @@ namespace ConfiguratorEldaza
             ushort lastreg = Convert.ToUInt16(tmparr[0]);
             string lasttype = "int";
             ushort incr, current, curvreg = 0, curpollreg = 0, nextreg;
-            bool needadd = false, wasadd = false, needend = false, nextgap; ;
+            bool needadd = false, nextgap;
             MyTableClass curitem = (MyTableClass)table[0];
             //перебираем регистры (адресное пространство обрабатывается кусками,
             //не выходя за диапазон указанный пользователем)
@@ -1762,14 +1758,12 @@ namespace ConfiguratorEldaza
                         msubgroup = mgroup;
                     if (msubgroup != null)
                     {
-                        uint i = 1;
                         //перебираем объекты
                         ushort resreg = 0;
                         string partype = "";
                         ushort pt = 0;
                         foreach (XmlNode objnum in msubgroup.ChildNodes)
                         {
-                            uint j = 1;
                             //перебираем подгруппы
                             ushort regsubbase = 0;
                             XmlAttribute attr_subbase;
@@ -1890,10 +1884,8 @@ namespace ConfiguratorEldaza
                                             atr.idx = symtag;
                                             allreparr.Add(atr);
                                         }
-                                        j++;
                                     }
                             }
-                            i++;
                         }
                     }
                 }
@@ -2658,8 +2650,8 @@ namespace ConfiguratorEldaza
             DateTime plcTimeInEpoch = new DateTime(1997, 1, 1, 0, 0, 0, 0);
             try
             {
-                plcTimeInEpoch = plcTimeInEpoch.AddDays((double)day);
-                plcTimeInEpoch = plcTimeInEpoch.AddSeconds((double)sec);
+                plcTimeInEpoch = plcTimeInEpoch.AddDays(day);
+                plcTimeInEpoch = plcTimeInEpoch.AddSeconds(sec);
             }
             catch (Exception)
             {
